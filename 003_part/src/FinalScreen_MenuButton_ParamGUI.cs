@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FinalScreen_MenuButton_ParamGUI : MonoBehaviour
+{
+    public void OnMouseDown_GUI() {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FinalScreen_NextLevelButton_ParamGUI : MonoBehaviour
+{
+    public void OnMouseDown_GUI() {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class FreeCoins_TwitterButton_ParamGUI : MonoBehaviour
+{
+    public void OnMouseDown_GUI()
+    {
+    }
+}

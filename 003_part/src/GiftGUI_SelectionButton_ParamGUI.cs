@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GiftGUI_SelectionButton_ParamGUI : MonoBehaviour
+{
+    public void OnMouseDown_GUI() {
+    }
+}

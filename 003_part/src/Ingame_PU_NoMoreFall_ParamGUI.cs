@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Ingame_PU_NoMoreFall_ParamGUI : MonoBehaviour
+{
+
+    public void OnMouseDown_GUI()
+    {
+    }
+}

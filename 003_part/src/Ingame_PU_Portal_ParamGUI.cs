@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Ingame_PU_Portal_ParamGUI : MonoBehaviour
+{
+
+    public void OnMouseDown_GUI()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Ingame_PU_TimeFreeze_ParamGUI : MonoBehaviour
+{
+    public void OnMouseDown_GUI() {
+    }
+}

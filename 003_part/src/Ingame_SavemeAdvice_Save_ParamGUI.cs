@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Ingame_SavemeAdvice_Save_ParamGUI : MonoBehaviour
+{
+    public void OnMouseDown_GUI() {
+    }
+}

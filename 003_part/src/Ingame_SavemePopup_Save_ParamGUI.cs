@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Ingame_SavemePopup_Save_ParamGUI : MonoBehaviour
+{
+
+    public void OnMouseDown_GUI()
+    {
+    }
+}

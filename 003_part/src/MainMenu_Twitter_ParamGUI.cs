@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MainMenu_Twitter_ParamGUI : MonoBehaviour
+{
+
+    public void OnMouseDown_GUI()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OptionMenu_ResetGameButton_ParamGUI : MonoBehaviour
+{
+
+    public void OnMouseDown_GUI()
+    {
+    }
+}

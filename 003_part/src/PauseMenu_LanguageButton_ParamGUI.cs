@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PauseMenu_LanguageButton_ParamGUI : MonoBehaviour
+{
+
+    public void OnMouseDown_GUI()
+    {
+    }
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PauseMenu_PlusButton_ParamGUI : MonoBehaviour
+{
+
+    public void OnMouseDown_GUI()
+    {
+    }
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Store_GetCoinsButton_ParamGUI : MonoBehaviour
+{
+    public void OnMouseDown_GUI()
+    {
+    }
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Store_GetCoins_0_ParamGUI : MonoBehaviour
+{
+    public void OnMouseDown_GUI()
+    {
+    }
+}

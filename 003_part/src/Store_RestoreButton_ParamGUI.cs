@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Store_RestoreButton_ParamGUI : MonoBehaviour
+{
+    public void OnMouseDown_GUI() {
+    }
+}
