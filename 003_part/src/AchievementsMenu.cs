@@ -43,7 +43,7 @@ public class AchievementsMenu : MonoBehaviour
 			}
 		}
 		
-		gameObject.SendMessage("Swipe_Enable");
+		gameObject.SendMessage("Swipe_Enable", true);
 		
 		m_bMenuActivated = true;
 	}

@@ -178,12 +178,12 @@ public class IngameInterface : MonoBehaviour
 	/// </summary>
 	public void Color_PU_Pressed()
 	{
-		UsePowerUp((int)PowerUpType.COLOR);
+		UsePowerUp((int)PowerUpType.COLOR_MEMORY);
 	}
 	
 	public void Portal_PU_Pressed()
 	{
-		UsePowerUp((int)PowerUpType.PORTAL);
+		UsePowerUp((int)PowerUpType.TAP_PORTALS);
 	}
 	
 	public void Unbeatable_PU_Pressed()
@@ -193,7 +193,7 @@ public class IngameInterface : MonoBehaviour
 	
 	public void TimeFreeze_PU_Pressed()
 	{
-		UsePowerUp((int)PowerUpType.FREEZE_TIME);
+		UsePowerUp((int)PowerUpType.FREEZING_TIMER);
 	}
 	
 	public void NoMoreFall_PU_Pressed()
@@ -208,7 +208,7 @@ public class IngameInterface : MonoBehaviour
 	
 	public void DogBellPressed()
 	{
-		UsePowerUp((int)PowerUpType.DOUBLE_JUMP);
+		UsePowerUp((int)PowerUpType.DOG_BELL);
 	}
 			
 	public void NotUsedPowerUp()

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the ball ("BouncingBall", a Rigidbody): its physics stays off until the game starts and
+/// while it is paused. Messages StartGame, Pause, Unpause come from GameControl.
+/// </summary>
+public class BallControl : MonoBehaviour
+{
+	GameObject m_oBall;
+	bool m_bUnbeatable = false;
+
+	/// <summary>Set by PowerUpManager while the unbeatable power-up lasts: spikes do not kill.</summary>
+	public bool Unbeatable
+	{
+		get { return m_bUnbeatable; }
+		set { m_bUnbeatable = value; }
+	}
+
+	void Start()
+	{
+		m_oBall = GameObject.Find("BouncingBall");
+		m_oBall.rigidbody.isKinematic = true;
+	}
+
+	void StartGame()
+	{
+		m_oBall.rigidbody.isKinematic = false;
+		GameControl.Instance.MatchStarted();
+	}
+
+	void Pause()
+	{
+		m_oBall.rigidbody.isKinematic = true;
+	}
+
+	void Unpause()
+	{
+		m_oBall.rigidbody.isKinematic = false;
+	}
+}
