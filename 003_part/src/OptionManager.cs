@@ -115,13 +115,13 @@ public class OptionManager : MonoBehaviour
 		UpdateSensibility();
 	}
 
-	/// <summary>The sensibility follows the pointer's x along the slider, as the GUI camera shows it.</summary>
+	/// <summary>The sensibility follows the pointer's y along the (upright) slider, as the GUI camera shows it.</summary>
 	public void DragSensibility()
 	{
 		Camera oCam = GameObject.FindWithTag( sBaseComponents.m_ksGUICameraTag ).camera;
-		float fStartX = oCam.WorldToScreenPoint( m_oSliderStart.position ).x;
-		float fEndX = oCam.WorldToScreenPoint( m_oSliderEnd.position ).x;
-		SetSensibility( ( Input.mousePosition.x - fStartX ) / ( fEndX - fStartX ) );
+		float fStartY = oCam.WorldToScreenPoint( m_oSliderStart.position ).y;
+		float fEndY = oCam.WorldToScreenPoint( m_oSliderEnd.position ).y;
+		SetSensibility( ( Input.mousePosition.y - fStartY ) / ( fEndY - fStartY ) );
 	}
 
 	/// <summary>Saves the sensibility shown (on release of the slider).</summary>

@@ -13,4 +13,9 @@ public static class FacebookCalls
 	{
 		Debug.Log("Facebook: PublishWorld action " + eAction + ", world " + iWorld);
 	}
+
+	public static void PostSuit(int iSuitId)
+	{
+		Debug.Log("Facebook: PostSuit suit " + iSuitId);
+	}
 }

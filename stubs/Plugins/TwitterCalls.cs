@@ -8,4 +8,9 @@ public static class TwitterCalls
 	{
 		Debug.Log("Twitter: TweetLevelComplete world " + iWorld + ", level " + iLevel + ", points " + iPoints);
 	}
+
+	public static void TweetSuit(int iSuitId)
+	{
+		Debug.Log("Twitter: TweetSuit suit " + iSuitId);
+	}
 }

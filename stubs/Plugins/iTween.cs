@@ -125,9 +125,11 @@ public class iTween : MonoBehaviour
 		return oValue == null ? 0f : Convert.ToSingle(oValue, CultureInfo.InvariantCulture);
 	}
 
+	/// <summary>Disabled at once, so it has no more Update before it is destroyed at the frame's end.</summary>
 	void Remove()
 	{
 		ms_aoRunning.Remove(this);
+		enabled = false;
 		Destroy(this);
 	}
 

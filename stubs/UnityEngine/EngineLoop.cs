@@ -23,16 +23,17 @@ namespace UnityEngine
 
 		internal static readonly List<Object> ms_lDestroy = new List<Object>();
 		internal static readonly List<Coroutine> ms_lCoroutines = new List<Coroutine>();
-		internal static bool ms_bBuilding, ms_bInFrame;
+		internal static bool ms_bBuilding;
+		static int ms_iFrame;
 		static string ms_sPendingLevel;
 		static AsyncOperation ms_oPendingOp;
 		static readonly Dictionary<(Type, string, int), MethodInfo> ms_dMethods = new Dictionary<(Type, string, int), MethodInfo>();
 
 		#region Host API
-		/// <summary>Runs one frame: Start, Update, coroutines, LateUpdate, destruction, pending level load.</summary>
+		/// <summary>Runs one frame: Start, Update, coroutines, destruction, then a level load asked for.</summary>
 		public static void Step()
 		{
-			ms_bInFrame = true;
+			ms_iFrame++;
 			Time.deltaTime = DeltaTime;
 			Time.time += DeltaTime;
 			Time.realtimeSinceStartup += DeltaTime;
@@ -41,12 +42,10 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in l) if (Live(b) && b.m_bStarted) Call(b, "Update");
 			foreach (Coroutine co in ms_lCoroutines.ToList())
 			{
-				if (!ms_lCoroutines.Contains(co) || Waiting(co)) continue;
+				if (!ms_lCoroutines.Contains(co) || co.m_iFrame == ms_iFrame || Waiting(co)) continue;
 				Resume(co);
 			}
-			foreach (MonoBehaviour b in l) if (Live(b) && b.m_bStarted) Call(b, "LateUpdate");
 			while (ms_lDestroy.Count > 0) { Object o = ms_lDestroy[0]; ms_lDestroy.RemoveAt(0); DestroyNow(o); }
-			ms_bInFrame = false;
 			Input.ms_hsDown.Clear(); Input.ms_hsUp.Clear();
 			if (ms_sPendingLevel != null)
 			{
@@ -82,6 +81,8 @@ namespace UnityEngine
 		/// <summary>A key (\"mouse 0\" is the pointer) goes down in the next frame.</summary>
 		public static void KeyDown(string key) => Input.ms_hsDown.Add(key);
 		public static void KeyUp(string key) => Input.ms_hsUp.Add(key);
+		/// <summary>Moves the pointer (held or not) to a screen position for the next frame.</summary>
+		public static void PointerMove(Vector3 screenPos) => Input.mousePosition = screenPos;
 		public static Vector3 Acceleration { get => Input.acceleration; set => Input.acceleration = value; }
 
 		/// <summary>Forgets the whole world without callbacks (objects, coroutines, pending loads, time,
@@ -133,11 +134,11 @@ namespace UnityEngine
 				foreach (Transform t in go.transform.m_lChildren.ToList()) DestroyNow(t.gameObject);
 				bool bActive = go.activeInHierarchy;
 				foreach (Component c in go.m_lComps.ToList()) Remove(c, bActive);
-				go.transform.m_oParent?.m_lChildren.Remove(go.transform);
+				go.transform.m_oParent?.m_lChildren.RemoveAll(t => ReferenceEquals(t, go.transform));
+				GameObject.ms_lAll.RemoveAll(g => ReferenceEquals(g, go));
 				go.m_bDestroyed = true;
-				GameObject.ms_lAll.Remove(go);
 			}
-			else if (o is Component c) { if (!(c is Transform)) { Remove(c, c.gameObject.activeInHierarchy); c.gameObject.m_lComps.Remove(c); } }
+			else if (o is Component c) { if (!(c is Transform)) { Remove(c, c.gameObject.activeInHierarchy); c.gameObject.m_lComps.RemoveAll(x => ReferenceEquals(x, c)); } }
 			else o.m_bDestroyed = true;
 		}
 
@@ -156,11 +157,7 @@ namespace UnityEngine
 			QuitRequested = true;
 		}
 
-		internal static void RequestLoad(string name, AsyncOperation op)
-		{
-			if (!ms_bInFrame) { LoadScene(name); if (op != null) op.isDone = true; return; }
-			ms_sPendingLevel = name; ms_oPendingOp = op;
-		}
+		internal static void RequestLoad(string name, AsyncOperation op) { ms_sPendingLevel = name; ms_oPendingOp = op; }
 		#endregion
 
 		#region Reflection
@@ -211,6 +208,7 @@ namespace UnityEngine
 		static void Resume(Coroutine co)
 		{
 			bool bMore = false;
+			co.m_iFrame = ms_iFrame;
 			try { bMore = co.m_oRoutine.MoveNext(); }
 			catch (Exception e) { Debug.LogError(e.ToString()); }
 			if (!bMore) { co.m_bDone = true; ms_lCoroutines.Remove(co); return; }

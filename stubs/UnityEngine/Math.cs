@@ -82,7 +82,7 @@ namespace UnityEngine
 			{
 				float sx = Mathf.Clamp(-2 * (y * z - w * x), -1, 1), ex, ey, ez;
 				ex = (float)Math.Asin(sx);
-				if (Math.Abs(sx) < 0.9999f)
+				if (Math.Abs(sx) < 0.999999f)
 				{
 					ey = (float)Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
 					ez = (float)Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
@@ -142,6 +142,7 @@ namespace UnityEngine
 		/// <summary>Rounds halves to even, as the engine does.</summary>
 		public static float Round(float f) => (float)Math.Round(f);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
+		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0f, 1f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 	}

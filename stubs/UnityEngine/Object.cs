@@ -33,7 +33,7 @@ namespace UnityEngine
 		}
 
 		public static Object FindObjectOfType(Type t) => GameObject.ms_lAll.Where(g => g.activeInHierarchy)
-			.SelectMany(g => g.m_lComps).FirstOrDefault(c => t.IsInstanceOfType(c) && !(c is Behaviour b && !b.enabled));
+			.SelectMany(g => g.m_lComps).FirstOrDefault(c => !c.m_bDestroyed && t.IsInstanceOfType(c));
 
 		/// <summary>Clones a game object (or the object of a component) with its children; references
 		/// inside the cloned hierarchy are pointed at the clones, as the engine does.</summary>
@@ -95,17 +95,7 @@ namespace UnityEngine
 			if (was != activeInHierarchy) EngineLoop.Activate(this, !was);
 		}
 
-		public static GameObject Find(string name)
-		{
-			if (name.Contains("/"))
-			{
-				string[] a = name.TrimStart('/').Split('/');
-				Transform t = Find(a[0])?.transform;
-				for (int i = 1; i < a.Length && t != null; i++) t = t.Find(a[i]);
-				return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
-			}
-			return ms_lAll.FirstOrDefault(g => !g.m_bDestroyed && g.name == name && g.activeInHierarchy);
-		}
+		public static GameObject Find(string name) => ms_lAll.FirstOrDefault(g => !g.m_bDestroyed && g.name == name && g.activeInHierarchy);
 		public static GameObject FindWithTag(string tag) => ms_lAll.FirstOrDefault(g => !g.m_bDestroyed && g.tag == tag && g.activeInHierarchy);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => ms_lAll.Where(g => !g.m_bDestroyed && g.tag == tag && g.activeInHierarchy).ToArray();
 
@@ -122,7 +112,9 @@ namespace UnityEngine
 
 		public Component GetComponent(Type t) => m_lComps.FirstOrDefault(c => !c.m_bDestroyed && t.IsInstanceOfType(c));
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-		public Component GetComponent(string typeName) => m_lComps.FirstOrDefault(c => !c.m_bDestroyed && c.GetType().Name == typeName);
+		/// <summary>The first component whose class, or a base class, has the name.</summary>
+		public Component GetComponent(string typeName) => m_lComps.FirstOrDefault(c => !c.m_bDestroyed && Named(c.GetType(), typeName));
+		static bool Named(Type t, string s) => t != null && (t.Name == s || Named(t.BaseType, s));
 
 		public Renderer renderer => GetComponent<Renderer>();
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
@@ -155,7 +147,6 @@ namespace UnityEngine
 			if (!bFound && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (object " + name + ")");
 		}
-	}
 	}
 
 	/// <summary>Part of a game object.</summary>
@@ -213,6 +204,7 @@ namespace UnityEngine
 		internal IEnumerator m_oRoutine;
 		internal bool m_bDone;
 		internal object m_oWait;
+		internal int m_iFrame;
 	}
 
 	/// <summary>An asynchronous level load; a coroutine yielding it waits until done.</summary>

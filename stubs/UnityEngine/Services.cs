@@ -18,7 +18,7 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability => Environment.GetEnvironmentVariable("GAME_OFFLINE") == "1"
 			? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 
-		/// <summary>Loads the level at the end of the frame (at once when called outside a frame).</summary>
+		/// <summary>Loads the level at the end of the current (or, between frames, the next) frame.</summary>
 		public static void LoadLevel(string name) => EngineLoop.RequestLoad(name, null);
 		public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); EngineLoop.RequestLoad(name, op); return op; }
 		/// <summary>Sends OnApplicationQuit to every script and sets EngineLoop.QuitRequested.</summary>

@@ -9,7 +9,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize { get; set; } = 1f;
-		public bool orthographic { get; set; } = true;
 		public float aspect => (float)Screen.width / Screen.height;
 		/// <summary>The first enabled camera tagged "MainCamera".</summary>
 		public static Camera mainCamera => GameObject.FindWithTag("MainCamera") is GameObject go && go.camera is Camera c && c.enabled ? c : null;
@@ -27,10 +26,7 @@ namespace UnityEngine
 
 	public class GUILayer : Behaviour { }
 
-	public class GUITexture : Behaviour
-	{
-		public Texture texture { get; set; }
-	}
+	public class GUITexture : Behaviour { }
 
 	public class Renderer : Component
 	{
@@ -55,8 +51,20 @@ namespace UnityEngine
 		public int[] triangles { get; set; } = new int[0];
 		public Vector2[] uv { get; set; } = new Vector2[0];
 		public Vector3[] normals { get; set; } = new Vector3[0];
-		/// <summary>Normals of a flat mesh facing the viewer (-z), one per vertex.</summary>
-		public void RecalculateNormals() { var a = new Vector3[vertices.Length]; for (int i = 0; i < a.Length; i++) a[i] = -Vector3.forward; normals = a; }
+		/// <summary>Each vertex's normal: the sum of its triangles' face normals, normalized.</summary>
+		public void RecalculateNormals()
+		{
+			var a = new Vector3[vertices.Length];
+			for (int i = 0; i + 2 < triangles.Length; i += 3)
+			{
+				int i0 = triangles[i], i1 = triangles[i + 1], i2 = triangles[i + 2];
+				Vector3 n = Vector3.Cross(vertices[i1] - vertices[i0], vertices[i2] - vertices[i0]);
+				a[i0] += n; a[i1] += n; a[i2] += n;
+			}
+			for (int i = 0; i < a.Length; i++) a[i] = a[i].normalized;
+			normals = a;
+		}
+		/// <summary>Nothing reads the bounds here.</summary>
 		public void RecalculateBounds() { }
 	}
 
@@ -89,7 +97,7 @@ namespace UnityEngine
 		public string playing { get; private set; }
 		public AnimationState this[string name] => m_dStates.TryGetValue(name, out AnimationState s) ? s : m_dStates[name] = new AnimationState();
 		public bool Play() => Play("");
-		public bool Play(string animation) { playing = animation; Debug.Log("Animation " + gameObject.name + ": play " + (animation == "" ? "default clip" : animation)); return true; }
+		public bool Play(string animation) { playing = animation; return true; }
 	}
 
 	public class AnimationState
@@ -98,18 +106,19 @@ namespace UnityEngine
 		public float weight { get; set; }
 	}
 
-	/// <summary>An audio source: a played clip counts as playing for the clip's length (always, when looping).</summary>
+	/// <summary>An audio source: its clip plays silently for the clip's length (on and on when looping);
+	/// Play after Pause goes on from where it paused.</summary>
 	public class AudioSource : Behaviour
 	{
-		float m_fStart;
-		bool m_bPlaying, m_bPaused;
+		float m_fStart, m_fPausedAt = -1f;
+		bool m_bPlaying;
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool isPlaying => m_bPlaying && !m_bPaused && clip != null && (loop || Time.time - m_fStart < clip.length);
-		public void Play() { if (!m_bPaused) m_fStart = Time.time; m_bPlaying = true; m_bPaused = false; }
-		public void Pause() { m_bPaused = m_bPlaying; }
-		public void Stop() { m_bPlaying = m_bPaused = false; }
+		public bool isPlaying => m_bPlaying && clip != null && (loop || Time.time - m_fStart < clip.length);
+		public void Play() { m_fStart = m_fPausedAt >= 0f ? Time.time - m_fPausedAt : Time.time; m_fPausedAt = -1f; m_bPlaying = true; }
+		public void Pause() { if (isPlaying) m_fPausedAt = Time.time - m_fStart; m_bPlaying = false; }
+		public void Stop() { m_bPlaying = false; m_fPausedAt = -1f; }
 	}
 
 	public class AudioClip : Object
