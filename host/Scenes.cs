@@ -212,22 +212,24 @@ public static class Scenes
 	/// <summary>The world menu's stamps and the level menu's boxes.</summary>
 	static void LevelMenuAndWorlds(GameObject oMenu)
 	{
+		// The boxes come first in the scene, so that they start (LevelBox.Start) before LevelMenu.Start hides them.
+		GameObject oLevelGUI = Obj("LevelMenuGUI", null, true, typeof(Swipe));
+		GameObject[] aoBoxes = Enumerable.Range(0, mc_iLevelsInWorld).Select(i =>
+		{
+			GameObject oBox = Button("Box_" + i, oLevelGUI, null, "up", "BoxPressed", i);
+			Set(oBox.AddComponent<LevelBox>(), "m_aoStars", Enumerable.Range(1, 3).Select(s => Image("Box_" + i + "_Star_" + s, oBox)).ToArray());
+			return oBox;
+		}).ToArray();
 		GameObject oLevels = Obj("LevelMenu", null, true, typeof(LevelMenu));
+		foreach (GameObject oBox in aoBoxes) Set(oBox.GetComponent<sGUIButton>(), "m_oTarget", oLevels);
 		LevelMenu oLevelMenu = oLevels.GetComponent<LevelMenu>();
-		GameObject oLevelGUI = Obj("LevelMenuGUI", oLevels, true, typeof(Swipe));
+		Set(oLevelMenu, "m_aoLevelBox", aoBoxes);
 		Set(oLevelMenu, "m_oLevelMenuGUI", oLevelGUI);
 		Set(oLevelMenu, "m_oSwipeManager", oLevelGUI);
 		Set(oLevelMenu, "m_aoLevelMenusBackgrounds", Enumerable.Range(1, mc_iWorlds).Select(w => Texture("LevelMenu/Background_" + w)).ToArray());
 		Set(oLevelMenu, "m_oLevelBackgroundImage", Image("LevelMenu_Background", oLevelGUI));
 		Set(oLevelMenu, "m_aoLevelsGroups", Enumerable.Range(1, mc_iWorlds).Select(w => new LevelMenu.LevelsGroup
 			{ m_asWorld_AssociatedLevels = Enumerable.Range(1, mc_iLevelsInWorld).Select(l => LevelName(w, l)).ToArray() }).ToArray());
-		Set(oLevelMenu, "m_aoLevelBox", Enumerable.Range(0, mc_iLevelsInWorld).Select(i =>
-		{
-			GameObject oBox = Button("Box_" + i, oLevelGUI, oLevels, "up", "BoxPressed", i);
-			LevelBox oBoxScript = oBox.AddComponent<LevelBox>();
-			Set(oBoxScript, "m_aoStars", Enumerable.Range(1, 3).Select(s => Image("Box_" + i + "_Star_" + s, oBox)).ToArray());
-			return oBox;
-		}).ToArray());
 		Button("Level_BackButton", oLevelGUI, oLevels, "down", "Hide");
 
 		GameObject oWorld = Obj(SU_Objects.m_sWorldMenu, null, true, typeof(WorldMenu));
