@@ -100,10 +100,11 @@ public static class Host
 		return true;
 	}
 
-	/// <summary>The pointer goes down (or up) on the object this frame, and the object gets the engine's message.</summary>
+	/// <summary>The pointer goes down (or up) on the object this frame, where the GUI camera shows it, and the object gets the engine's message.</summary>
 	static void Press(GameObject go, string sMessage, bool bDown)
 	{
-		Vector3 vPos = Camera.mainCamera != null ? Camera.mainCamera.WorldToScreenPoint(go.transform.position) : Vector3.zero;
+		Camera oCam = GameObject.FindWithTag(sBaseComponents.m_ksGUICameraTag) is GameObject oGUICam ? oGUICam.camera : Camera.mainCamera;
+		Vector3 vPos = oCam != null ? oCam.WorldToScreenPoint(go.transform.position) : Vector3.zero;
 		if (bDown) EngineLoop.PointerDown(vPos); else EngineLoop.PointerUp(Input.mousePosition);
 		go.SendMessage(sMessage, SendMessageOptions.DontRequireReceiver);
 		EngineLoop.Step();

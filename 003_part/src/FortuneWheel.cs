@@ -112,12 +112,12 @@ public class FortuneWheel : MonoBehaviour
 		if( iSector < mc_aiCoinPrizes.Length )
 		{
 			StoreManager.Instance.AddCoins( mc_aiCoinPrizes[iSector] );
-			m_sPrize = mc_aiCoinPrizes[iSector] + " coins";
+			m_sPrize = Localizer.Instance.GetText( (int)LocalizedText.eLocalizedText.LT_WHEEL_PRIZE_COINS ).Replace( "[1]", "" + mc_aiCoinPrizes[iSector] );
 		}
 		else if( iSector == mc_aiCoinPrizes.Length )
 		{
 			PlayerPrefs.SetInt( StoreManager.m_ksTotalLife, PlayerPrefs.GetInt( StoreManager.m_ksTotalLife, 0 ) + 1 );
-			m_sPrize = "1 life";
+			m_sPrize = Localizer.Instance.GetText( (int)LocalizedText.eLocalizedText.LT_WHEEL_PRIZE_LIFE );
 		}
 		else
 		{
