@@ -244,13 +244,13 @@ public class GameControl : MonoBehaviour {
 		}else if(Objectives.Instance.GetObjectiveSuccess() != Objectives.eObjectiveSuccess.NONE){
 			iStarsEarned = 2;
 		}
-		FacebookCalls.PostLevel(FacebookAction.Completed, OptionController.CurrentWorld + 1, OptionController.CurrentLevel + 1, iStarsEarned);
+		FacebookCalls.PostLevel(FacebookAction.Completed, OptionController.CurrentWorld + 1, OptionController.CurrentLevel, iStarsEarned);
 		Flurry.Instance.LogEvent("Facebook pressed on final screen world_" + OptionController.CurrentWorld + "_Level_" + OptionController.CurrentLevel);
 	}
 	public void FinalScreenTwitterPressed(){
 		Flurry.Instance.LogEvent("Twitter pressed on final screen");
 		m_scrGuiRoot.ResetForMenuChange();
-		TwitterCalls.TweetLevelComplete((OptionController.CurrentWorld + 1), (OptionController.CurrentLevel + 1), Timer.Instance.GetTotalPoint());
+		TwitterCalls.TweetLevelComplete((OptionController.CurrentWorld + 1), OptionController.CurrentLevel, Timer.Instance.GetTotalPoint());
 	}
 	
 	public void ReplayPressed(){

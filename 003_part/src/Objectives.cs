@@ -188,7 +188,7 @@ public class Objectives : MonoBehaviour {
 	/// <returns>The time string.</returns>
 	/// <param name="fTime">F time.</param>
 	/// <param name="sPoint">S point.</param>
-	private string GetTimeString(float fTime, string sPoint){
+	public string GetTimeString(float fTime, string sPoint){
 		string sTxt = string.Empty;
 		// Example: 75.4 gives iMin 1, iSec 15 and iTemp 5. iSec / 10 then gives 1, so the text is
 		// "01:15". Minutes get a leading zero only below 10, and fractions never appear.

@@ -57,7 +57,7 @@ public class Timer : MonoBehaviour
 
 	public void UpdateIngameTimer(float fTime)
 	{
-		m_oIngameTimeLabel.text = TimeText(fTime);
+		m_oIngameTimeLabel.text = Objectives.Instance.GetTimeString(fTime, ":");
 	}
 
 	public void ShowInterface(bool bShow)
@@ -96,7 +96,7 @@ public class Timer : MonoBehaviour
 		m_iTotalPoint = iStars * m_iPointsPerStar + iCoins * m_iPointsPerCoin + m_iSelectedTrophy * m_iPointsPerTrophy;
 
 		ShowInterface(true);
-		m_oFinalTimeLabel.text = TimeText(fTime);
+		m_oFinalTimeLabel.text = Objectives.Instance.GetTimeString(fTime, ":");
 		m_oPointsLabel.text = "" + m_iTotalPoint;
 		UpdateCoinsOwned();
 		for(int i = 0; i < m_aoStars.Length; i++)
@@ -111,7 +111,7 @@ public class Timer : MonoBehaviour
 		Statistics.CheckStarsAchievement(PlayerPrefs.GetInt(mk_sTotalStars, 0));
 		OptionController.UnlockNextLevel();
 		OptionController.AddPoints(m_iTotalPoint);
-		Statistics.SendEndLevelData(TimeText(fTime), iStars, iCoins);
+		Statistics.SendEndLevelData(Objectives.Instance.GetTimeString(fTime, ":"), iStars, iCoins);
 
 		if(m_iSelectedTrophy == mc_iDiamondTrophy)
 		{
@@ -122,12 +122,5 @@ public class Timer : MonoBehaviour
 		// GameControl calls SuitLevelGiftManager.Setup right after this: the gift bar fills from the
 		// next frame on.
 		m_oTimerUtils.Start(0.0f, SuitLevelGiftManager.Instance.CheckNextSuitUnlock);
-	}
-
-	/// <summary>mm:ss, e.g. 75.4 gives "01:15".</summary>
-	static string TimeText(float fTime)
-	{
-		int iSeconds = (int)fTime;
-		return string.Format("{0:00}:{1:00}", iSeconds / 60, iSeconds % 60);
 	}
 }
