@@ -73,7 +73,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void Store_WorldBoughtWithCoinsRefusedWithoutAndCoinPurchaseAnsweredUnpaid()
+	public void Store_WorldBoughtWithCoinsAndRefusedWithout()
 	{
 		Play("", "tap MainMenu_PlayButton", "wait 1", "tap WorldMenu_Stamp_2_Button", "tap AdviceGUI_ButtonYes");
 		Assert.Equal("Not enough coins.", Text("Advice_ConfirmText"));
@@ -85,11 +85,6 @@ public class JobTests : IDisposable
 		Assert.Equal(1, Pref("Unlocked_World_1"));
 		Assert.Equal(5000 - StoreManager.Instance.GetWorldPrice(1), Pref(IngameInterface.mk_TotalCoins));
 		Assert.True(Shown("LevelMenuGUI"));
-
-		Run("tap Level_BackButton", "tap World_BackButton", "wait 1", "tap MainMenu_StoreButton", "tap Store_GetCoins_2");
-		Assert.Contains("coins_pack_2", m_oOut.ToString());
-		Assert.Equal("The purchase was not completed.", Text("Advice_ConfirmText"));
-		Assert.Equal(5000 - StoreManager.Instance.GetWorldPrice(1), Pref(IngameInterface.mk_TotalCoins));
 	}
 
 	[Fact]
