@@ -238,7 +238,7 @@ public static class Scenes
 		Set(oWorld.GetComponent<WorldMenu>(), "m_oLevelMenu", oLevels);
 		Set(oWorld.GetComponent<WorldMenu>(), "m_aoStampLocks", Enumerable.Range(1, mc_iWorlds).Select(w => Obj("WorldMenu_Stamp_" + w + "_Lock", oWorldGUI)).ToArray());
 		for (int w = 1; w <= mc_iWorlds; w++) Button("WorldMenu_Stamp_" + w + "_Button", oWorldGUI, oWorld, "up", "StampPressed", w - 1);
-		Button("World_BackButton", oWorldGUI, oWorld, "down", "BackPressed");
+		Button("World_BackButton", oWorldGUI, oMenu, "down", "MainMenu_BackPressed");
 	}
 
 	/// <summary>The daily gift box.</summary>

@@ -17,7 +17,6 @@ public class AudioFader : MonoBehaviour
 	bool m_bFading = false;
 
 	public void AudioFader_Play() { AudioFader_Play(GetComponent<AudioSource>()); }
-	public void AudioFader_Pause() { AudioFader_Pause(GetComponent<AudioSource>()); }
 	public void AudioFader_Stop() { AudioFader_Stop(GetComponent<AudioSource>()); }
 
 	public void AudioFader_Play(AudioSource oSource)

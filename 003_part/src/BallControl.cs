@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the ball ("BouncingBall", a Rigidbody): its physics stays off until the game starts and
-/// while it is paused. Messages StartGame, Pause, Unpause come from GameControl.
+/// Holds the ball ("BouncingBall", a Rigidbody): its physics stays off until the game starts.
+/// Messages StartGame, Pause, Unpause come from GameControl, which freezes and restores the ball
+/// itself around a pause (StartCinematic / StopCinematic).
 /// </summary>
 public class BallControl : MonoBehaviour
 {
@@ -28,13 +29,12 @@ public class BallControl : MonoBehaviour
 		GameControl.Instance.MatchStarted();
 	}
 
+	/// <summary>Nothing of the control's own runs between frames, so there is nothing more to stop.</summary>
 	void Pause()
 	{
-		m_oBall.rigidbody.isKinematic = true;
 	}
 
 	void Unpause()
 	{
-		m_oBall.rigidbody.isKinematic = false;
 	}
 }

@@ -85,12 +85,8 @@ public class FortuneWheel : MonoBehaviour
 	/// <summary>Buys one more spin and starts it; refused with an advice when coins are short.</summary>
 	public void BuyMoreSpinPressed()
 	{
-		if( StoreManager.GetCoins() < mc_iSpinPrice )
-		{
-			Advice.Instance.ShowAdvice( Advice.AdviceType.CONFIRM, LocalizedText.eLocalizedText.LT_ADVICE_NOT_ENOUGH_COINS, null );
+		if( !StoreManager.Instance.SpendCoins( mc_iSpinPrice, null ) )
 			return;
-		}
-		StoreManager.Instance.AddCoins( -mc_iSpinPrice );
 		m_iSpinsOwed++;
 		StartTouchingWheel();
 	}
@@ -122,8 +118,7 @@ public class FortuneWheel : MonoBehaviour
 		else
 		{
 			int iPowerUp = Random.Range( 0, mc_aePowerUpPrizes.Length );
-			string sKey = StoreManager.m_ksPowerUpSave + (int)mc_aePowerUpPrizes[iPowerUp];
-			PlayerPrefs.SetInt( sKey, PlayerPrefs.GetInt( sKey, 0 ) + 1 );
+			IngameInterface.Instance.AddPowerUpToOneInGame( (int)mc_aePowerUpPrizes[iPowerUp] );
 			m_sPrize = "1 " + Localizer.Instance.GetText( (int)mc_aePowerUpNames[iPowerUp] );
 		}
 		PlayerPrefs.Save();

@@ -305,7 +305,7 @@ public class GameControl : MonoBehaviour {
 			// The diamond jingle stops while the store is open and resumes in
 			// BackFromStorePressed.
 			if(Timer.Instance.GetSelectedTrophy() == m_kiDiamondTrophy) {
-				SfxManager.Instance.Stop(SfxEnum.FINAL_SCREEN_DIAMOND, 0, true);
+				SfxManager.Instance.Stop(SfxEnum.FINAL_SCREEN_DIAMOND, 0);
 			}
 			Flurry.Instance.LogEvent("Store pressed from Final Screen");
 		}

@@ -173,17 +173,13 @@ public class OptionManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// In a level the options show only in the pause menu: music off stops the level music (the
-	/// main camera's fader); music on lets GameControl.PlayInGameMusic start it at unpause, as it
-	/// reads MusicOn. In the menu the menu music starts or stops.
+	/// In a level the options show only in the pause menu, where the music is paused:
+	/// GameControl.PlayInGameMusic reads MusicOn at unpause. In the menu the menu music starts or stops.
 	/// </summary>
 	void MusicFollows()
 	{
 		if( GameControl.Instance != null )
-		{
-			if( !OptionController.MusicOn ) Camera.mainCamera.SendMessage( "AudioFader_Stop" );
 			return;
-		}
 		GameObject oMusic = GameObject.Find( mc_sMenuMusic );
 		if( oMusic )
 		{

@@ -33,11 +33,10 @@ public class PowerUpManager : MonoBehaviour
 		return PlayerPrefs.GetInt(StoreManager.m_ksPowerUpSave + (int)eType, 0) > 0;
 	}
 
-	/// <summary>Not once the level is over, not while the ball is dead, and not twice at once.</summary>
+	/// <summary>Not once the level is over, and not while the ball is dead.</summary>
 	public bool IsPowerUpLaunchable(PowerUpType eType)
 	{
-		return !GameControl.Instance.IsLevelFinished() && !GameControl.Instance.IsLifeLost
-			&& !(eType == PowerUpType.UNBEATABLE && m_fUnbeatableTimeLeft > 0.0f);
+		return !GameControl.Instance.IsLevelFinished() && !GameControl.Instance.IsLifeLost;
 	}
 
 	public void Launch(PowerUpType eType)

@@ -35,7 +35,11 @@ public class SfxPool
 		AudioSource oSource = Source(iElement);
 		oSource.volume = m_fVolume;
 		if(OptionController.SoundOn)
+		{
 			oSource.Play();
+			// Ends a fade-out still running on this element (Stop without bNow), which would stop it.
+			m_aoElements[iElement].GetComponent<AudioFader>().AudioFader_Play(oSource);
+		}
 		return iElement;
 	}
 

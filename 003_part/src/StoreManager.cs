@@ -13,8 +13,6 @@ public class StoreManager : MonoBehaviour
 	#region constants
 	public const string m_ksTotalLife		= "TotalLife";
 	public const string m_ksPowerUpSave	= "PowerUp_";
-	/// <summary>The suit the player wears; written by the suit select buttons.</summary>
-	public const string m_ksSelectedSuit	= "SelectedSuit";
 
 	const string mk_sSuitBuyed			= "SuitBuyed_";
 	const string mk_sDoubleCoins		= "DoubleCoins";
@@ -191,7 +189,7 @@ public class StoreManager : MonoBehaviour
 	/// Spends the price when the total covers it; otherwise shows the not-enough-coins advice,
 	/// whose dismissal goes to onRefused (may be null).
 	/// </summary>
-	bool SpendCoins( int iPrice, Action<Advice.AdviceDismissedResult> onRefused )
+	public bool SpendCoins( int iPrice, Action<Advice.AdviceDismissedResult> onRefused )
 	{
 		if( GetCoins() < iPrice )
 		{
@@ -217,7 +215,6 @@ public class StoreManager : MonoBehaviour
 
 	public void BuyCoinsPressed( int iTier )
 	{
-		if( !IsInternetReachable() ) return;
 		StoreBilling.Purchase( mk_sCoinProductId + iTier, bPaid => {
 			if( bPaid )
 			{
@@ -234,7 +231,6 @@ public class StoreManager : MonoBehaviour
 	/// <summary>Coins are consumed; a restored purchase brings back double coins.</summary>
 	public void RestoreStorePressed()
 	{
-		if( !IsInternetReachable() ) return;
 		StoreBilling.Restore( asProducts => {
 			if( asProducts.Length > 0 )
 			{
@@ -274,7 +270,6 @@ public class StoreManager : MonoBehaviour
 	#region free coins
 	public void GetFreeCoinsPressed()
 	{
-		if( !IsInternetReachable() ) return;
 		m_oStoreGUI.SetActive( false );
 		m_oFreeCoinsGUI.SetActive( true );
 	}
@@ -320,13 +315,6 @@ public class StoreManager : MonoBehaviour
 		BackFromGetFreeCoinsPressed();
 	}
 
-	bool IsInternetReachable()
-	{
-		if( Application.internetReachability != NetworkReachability.NotReachable ) return true;
-		Advice.Instance.ShowAdvice( Advice.AdviceType.CONFIRM, LocalizedText.eLocalizedText.LT_ADVICE_NO_INTERNET, NoInternetAdviceClosed );
-		return false;
-	}
-
 	/// <summary>Cross-promotion replies forwarded by PGSDK: having the other game is rewarded once.</summary>
 	public void XGameInstalled()
 	{
@@ -354,9 +342,9 @@ public class StoreManager : MonoBehaviour
 	/// <summary>Bought, gifted or won: counted in the statistics and offered for sharing.</summary>
 	public void SetSuitBuyed( int iSuit )
 	{
+		if( !IsSuiteBuyed( iSuit ) ) Statistics.AddSheepSuit();
 		PlayerPrefs.SetInt( mk_sSuitBuyed + iSuit, 1 );
 		PlayerPrefs.Save();
-		Statistics.AddSheepSuit();
 		m_iSuitToShare = iSuit;
 	}
 
@@ -379,8 +367,8 @@ public class StoreManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A suit not owned is bought and offered for sharing; an owned one is worn, and from the
-	/// pause menu's store the game goes on.
+	/// A suit not owned is bought and offered for sharing; picking an owned one from the pause
+	/// menu's store goes on with the game.
 	/// </summary>
 	public void SuitButtonPressed( int iSuit )
 	{
@@ -392,8 +380,6 @@ public class StoreManager : MonoBehaviour
 			Advice.Instance.ShowSharePurchaseAdvice( LocalizedText.eLocalizedText.LT_ADVICE_SHARE_SUIT, GetSuitIcon( iSuit ), null );
 			return;
 		}
-		PlayerPrefs.SetInt( m_ksSelectedSuit, iSuit );
-		PlayerPrefs.Save();
 		if( GameControl.Instance != null && GameControl.Instance.IsPaused )
 		{
 			GameControl.Instance.SuitSelected_BackToGame();

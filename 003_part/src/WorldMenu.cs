@@ -19,26 +19,23 @@ public class WorldMenu : MonoBehaviour
 	#endregion
 
 	#region MEMBERS
-	bool m_bActive = false;
 	int m_iWorldToBuy;
 	#endregion
 
 	#region PROPERTIES
-	public bool IsWorldGUIActive { get { return m_bActive; } }
+	public bool IsWorldGUIActive { get { return m_oWorldGUI.activeSelf; } }
 	#endregion
 
 	#region MESSAGES
 	void ShowAndActive()
 	{
 		m_oWorldGUI.SetActive( true );
-		m_bActive = true;
 		UpdateStampLocks();
 	}
 
 	void HideAndStop()
 	{
 		m_oWorldGUI.SetActive( false );
-		m_bActive = false;
 	}
 	#endregion
 
@@ -61,11 +58,6 @@ public class WorldMenu : MonoBehaviour
 		Advice.Instance.ShowAdvice( Advice.AdviceType.QUESTION, LocalizedText.eLocalizedText.LT_ADVICE_BUY_WORLD, "" + StoreManager.Instance.GetWorldPrice( iWorld ), BuyWorldAnswered );
 	}
 
-	/// <summary>The back button's action.</summary>
-	public void BackPressed()
-	{
-		( FindObjectOfType( typeof( MainMenu ) ) as MainMenu ).MainMenu_BackPressed();
-	}
 	#endregion
 
 	#region METHODS - PRIVATES
@@ -74,13 +66,8 @@ public class WorldMenu : MonoBehaviour
 		if( eResult != Advice.AdviceDismissedResult.YES )
 			return;
 
-		int iPrice = StoreManager.Instance.GetWorldPrice( m_iWorldToBuy );
-		if( StoreManager.GetCoins() < iPrice )
-		{
-			Advice.Instance.ShowAdvice( Advice.AdviceType.CONFIRM, LocalizedText.eLocalizedText.LT_ADVICE_NOT_ENOUGH_COINS, null );
+		if( !StoreManager.Instance.SpendCoins( StoreManager.Instance.GetWorldPrice( m_iWorldToBuy ), null ) )
 			return;
-		}
-		StoreManager.Instance.AddCoins( -iPrice );
 		PlayerPrefs.SetInt( mc_sWorldUnlocked + m_iWorldToBuy, 1 );
 		PlayerPrefs.Save();
 		UpdateStampLocks();

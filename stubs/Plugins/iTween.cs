@@ -37,8 +37,6 @@ public class iTween : MonoBehaviour
 #endregion
 
 #region PUBLIC_FUNCTIONS
-	/// <summary>The overlay's current dimming (0 clear .. 1 black); 0 while the scene has no overlay.</summary>
-	public static float CameraFadeAmount { get { return ms_oCameraFade == null ? 0f : ms_fCameraFadeAmount; } }
 
 	/// <summary>Name/value pairs; names match whatever their case.</summary>
 	public static Hashtable Hash(params object[] aoArgs)

@@ -83,7 +83,6 @@ namespace UnityEngine
 		public static void KeyUp(string key) => Input.ms_hsUp.Add(key);
 		/// <summary>Moves the pointer (held or not) to a screen position for the next frame.</summary>
 		public static void PointerMove(Vector3 screenPos) => Input.mousePosition = screenPos;
-		public static Vector3 Acceleration { get => Input.acceleration; set => Input.acceleration = value; }
 
 		/// <summary>Forgets the whole world without callbacks (objects, coroutines, pending loads, time,
 		/// input, the prefs held in memory), so a test starts afresh in the same process.</summary>
@@ -225,7 +224,7 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get; internal set; }
 	}
 
-	/// <summary>Input as the host feeds it (EngineLoop.PointerDown/PointerUp/KeyDown/KeyUp/Acceleration).</summary>
+	/// <summary>Input as the host feeds it (EngineLoop.PointerDown/PointerUp/KeyDown/KeyUp).</summary>
 	public static class Input
 	{
 		internal static readonly HashSet<string> ms_hsDown = new HashSet<string>(), ms_hsUp = new HashSet<string>();

@@ -135,7 +135,6 @@ namespace UnityEngine
 		public static int Max(int a, int b) => Math.Max(a, b);
 		public static float Sqrt(float f) => (float)Math.Sqrt(f);
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-		public static float Atan(float f) => (float)Math.Atan(f);
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 		public static float MoveTowards(float current, float target, float maxDelta) => Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
 		public static float Sign(float f) => f >= 0f ? 1f : -1f;
