@@ -71,7 +71,7 @@ public class Advice : MonoBehaviour
 	#region METHODS - SHOW
 	public void ShowAdvice( AdviceType eType, LocalizedText.eLocalizedText eText, Action<AdviceDismissedResult> callback )
 	{
-		Show( eType == AdviceType.CONFIRM ? ePanel.CONFIRM : ePanel.QUESTION, eText, null, callback );
+		ShowAdvice( eType, eText, null, callback );
 	}
 
 	/// <summary>sParam replaces [1] in the text.</summary>
@@ -148,15 +148,7 @@ public class Advice : MonoBehaviour
 		ShowBackground();
 		m_actCallback = callback;
 		m_aoPanels[(int)ePanelToShow].SetActive( true );
-		sGUILabel oLabel = m_aoPanelLabels[(int)ePanelToShow];
-		if( sParam == null )
-		{
-			oLabel.SetLocText( eText );
-		}
-		else
-		{
-			oLabel.SetLocText( eText, sParam );
-		}
+		m_aoPanelLabels[(int)ePanelToShow].SetLocText( eText, sParam );
 	}
 
 	/// <summary>The callback is taken before closing, so a callback may open the next dialog.</summary>
