@@ -423,10 +423,7 @@ public class StoreManager : MonoBehaviour
 
 	bool BuyPowerUp( int iPowerUp, Action<Advice.AdviceDismissedResult> onRefused )
 	{
-		int iQuantity = Advice.Instance.BuyItemQuantity;
-		if( !SpendCoins( mk_aiPowerUpPrice[iPowerUp] * iQuantity, onRefused ) ) return false;
-		PlayerPrefs.SetInt( m_ksPowerUpSave + iPowerUp, PlayerPrefs.GetInt( m_ksPowerUpSave + iPowerUp, 0 ) + iQuantity );
-		PlayerPrefs.Save();
+		if( !BuyItem( mk_aiPowerUpPrice[iPowerUp], m_ksPowerUpSave + iPowerUp, 1, onRefused ) ) return false;
 		UpdatePowerUpInStore( iPowerUp );
 		return true;
 	}
@@ -455,9 +452,15 @@ public class StoreManager : MonoBehaviour
 
 	bool BuyLifepack( int iPack, Action<Advice.AdviceDismissedResult> onRefused )
 	{
+		return BuyItem( mk_aiLifepackPrice[iPack], m_ksTotalLife, mk_aiLifepackLives[iPack], onRefused );
+	}
+
+	/// <summary>The buy dialog's quantity of an item: its price spent, its units added to sKey.</summary>
+	bool BuyItem( int iPrice, string sKey, int iUnits, Action<Advice.AdviceDismissedResult> onRefused )
+	{
 		int iQuantity = Advice.Instance.BuyItemQuantity;
-		if( !SpendCoins( mk_aiLifepackPrice[iPack] * iQuantity, onRefused ) ) return false;
-		PlayerPrefs.SetInt( m_ksTotalLife, PlayerPrefs.GetInt( m_ksTotalLife, 0 ) + mk_aiLifepackLives[iPack] * iQuantity );
+		if( !SpendCoins( iPrice * iQuantity, onRefused ) ) return false;
+		PlayerPrefs.SetInt( sKey, PlayerPrefs.GetInt( sKey, 0 ) + iUnits * iQuantity );
 		PlayerPrefs.Save();
 		return true;
 	}
