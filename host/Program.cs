@@ -35,6 +35,8 @@ public static class Host
 	public static void Execute(string sLine)
 	{
 		string[] a = sLine.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		// This frame's input reaches the objects after the Start of those not started yet.
+		EngineLoop.StartPending();
 		GameObject go = a.Length > 1 ? SceneKit.Named(a[1]) : null;
 		switch (a[0])
 		{
@@ -61,8 +63,13 @@ public static class Host
 			}
 			Press(go, "OnMouseUp", false);
 			break;
+		case "key":
+			EngineLoop.KeyDown(a[1]);
+			EngineLoop.Step();
+			break;
 		case "collide":
 			if (go == null || !go.activeInHierarchy) { Console.WriteLine("collide: no " + a[1] + " in the scene"); return; }
+			if (go.collider != null && !go.collider.enabled) { Console.WriteLine(a[1] + " takes no hit"); return; }
 			go.SendMessage("OnCollisionEnter", new Collision(SceneKit.Named("BouncingBall")), SendMessageOptions.DontRequireReceiver);
 			EngineLoop.Step();
 			break;
@@ -79,7 +86,8 @@ public static class Host
 		case "show":
 			if (go == null) { Console.WriteLine(a[1] + ": not in the scene"); return; }
 			sGUILabel oLabel = go.GetComponent<sGUILabel>();
-			Console.WriteLine(a[1] + ": " + (go.activeInHierarchy ? "shown" : "hidden") + (oLabel != null ? " \"" + oLabel.text + "\"" : ""));
+			Console.WriteLine(a[1] + ": " + (go.activeInHierarchy && (go.renderer == null || go.renderer.enabled) ? "shown" : "hidden") + (oLabel != null ? " \"" + oLabel.text + "\"" : "")
+				+ (go.renderer != null && go.renderer.material.mainTexture != null ? " texture " + go.renderer.material.mainTexture.name : ""));
 			break;
 		case "prefs":
 			if (File.Exists(EngineLoop.PrefsFile))
@@ -87,7 +95,7 @@ public static class Host
 					Console.WriteLine("  " + Uri.UnescapeDataString(s.Split('\t')[1]) + " = " + Uri.UnescapeDataString(s.Split('\t')[2]));
 			break;
 		default:
-			Console.WriteLine("commands: tap <object>, touch, drag <object> <dy>, collide <object>, send <object> <method> [arg], wait <seconds>, show <object>, prefs");
+			Console.WriteLine("commands: tap <object>, touch, drag <object> <dy>, key <name>, collide <object>, send <object> <method> [arg], wait <seconds>, show <object>, prefs");
 			break;
 		}
 	}

@@ -270,7 +270,7 @@ public static class Scenes
 		Obj("PowerUpManager", null, true, typeof(PowerUpManager));
 
 		GameObject oGame = Obj("Pfb_GameControl", null, true, typeof(GameControl), typeof(Objectives));
-		GameObject oBall = Obj("BouncingBall", null, true, typeof(Rigidbody));
+		GameObject oBall = Obj("BouncingBall", null, true, typeof(Rigidbody), typeof(Renderer));
 		oBall.transform.position = new Vector3(0, 1, 0);
 		Set(oGame.GetComponent<GameControl>(), "m_oBall", oBall);
 		Set(oGame.GetComponent<GameControl>(), "m_fUnpauseDisappearAnimTime", 0.3f);
@@ -292,7 +292,7 @@ public static class Scenes
 		FinalScreen(oRoot, oGame);
 	}
 
-	/// <summary>Two floors: the first is the checkpoint, with a platform and a spike.</summary>
+	/// <summary>Two floors: the first is the checkpoint, with a platform, a spike and two coins.</summary>
 	static void Floors()
 	{
 		GameObject oControl = Obj("FloorControl", null, true, typeof(FloorControl));
@@ -305,7 +305,8 @@ public static class Scenes
 			oSpawn.transform.localPosition = new Vector3(0, 1, 0);
 			Set(aoFloors[f].GetComponent<Floor>(), "m_oSpawnPoint", oSpawn);
 			GameObject oPlatform = Obj("Platform_" + f + "_0", aoFloors[f], true, typeof(BoxCollider), typeof(BouncingFloorElement));
-			GameObject[] aoElements = f > 0 ? new[] { oPlatform } : new[] { oPlatform, Obj("Spike_0", aoFloors[f], true, typeof(BoxCollider), typeof(Spike)) };
+			GameObject[] aoElements = f > 0 ? new[] { oPlatform } : new[] { oPlatform, Obj("Spike_0", aoFloors[f], true, typeof(BoxCollider), typeof(Spike)),
+				Obj("Coin_0", aoFloors[f], true, typeof(BoxCollider), typeof(Renderer), typeof(Coin)), Obj("Coin_1", aoFloors[f], true, typeof(BoxCollider), typeof(Renderer), typeof(Coin)) };
 			Set(aoFloors[f].GetComponent<Floor>(), "m_aoElements", aoElements);
 		}
 		Set(oControl.GetComponent<FloorControl>(), "m_aoFloors", aoFloors);

@@ -60,9 +60,14 @@ public class JobTests : IDisposable
 		Assert.StartsWith("You got", Text("GiftGUI_Label"));
 		Assert.True(Pref(IngameInterface.mk_TotalCoins) > 0 || Pref("SuitBuyed_2") + Pref("SuitBuyed_5") > 0);
 
-		Run("tap MainMenu_PlayButton", "wait 1");
+		Run("key escape");
+		Assert.Equal("Do you want to quit the game?", Text("Advice_QuestionText"));
+		Run("tap AdviceGUI_ButtonNo", "wait 0.5");
+		Assert.True(Shown(SU_Objects.m_sMainMenuGUI) && !Shown("AdviceGUI") && !EngineLoop.QuitRequested);
+
+		Run("tap MainMenu_PlayButton", "wait 1", "key escape");
 		Assert.True(Shown("WorldMenuGUI"));
-		Assert.False(Shown(SU_Objects.m_sMainMenuGUI));
+		Assert.False(Shown(SU_Objects.m_sMainMenuGUI) || Shown("AdviceGUI"));
 		Run("tap WorldMenu_Stamp_1_Button");
 		Assert.True(Shown("LevelMenuGUI"));
 		Run("tap Box_1");
@@ -115,6 +120,8 @@ public class JobTests : IDisposable
 		Run("tap AdviceGUI_ButtonYes", "wait 0.5");
 		Assert.Equal(0, Pref(IngameInterface.mk_TotalCoins));
 		Assert.True(OptionController.SoundOn);
+		Run("tap OptionMenu_BackButton", "key escape", "tap AdviceGUI_ButtonYes", "wait 0.5");
+		Assert.True(EngineLoop.QuitRequested);
 	}
 
 	[Fact]
@@ -126,13 +133,34 @@ public class JobTests : IDisposable
 		Run("tap Pause_ResumeButton_2", "wait 1");
 		Assert.False(GameControl.Instance.IsPaused || Shown(SU_Objects.m_sPauseGUI));
 
+		Run("collide Coin_0", "collide Coin_0", "collide Coin_1");
+		Assert.Equal("2", Text("Ingame_CoinsLabel"));
+		Assert.Contains("Coin_0 takes no hit", m_oOut.ToString());
+
 		Run("collide Spike_0", "wait 0.5", "collide Spike_0", "wait 0.5");
 		Assert.Equal(SceneKit.Named("SpawnPoint_0").transform.position, SceneKit.Named("BouncingBall").transform.position);
 		Run("collide Spike_0", "wait 0.5");
 		Assert.True(Shown("Advice_BuyItemPanel"));
+		Assert.Contains("showInterstitial location " + GameControl.m_ksInterstitialLocation + ": the blank ad is shown", m_oOut.ToString());
 		Run("tap Advice_BuyItem_Close", "wait 2");
 		Assert.False(SceneKit.Named("BouncingBall").rigidbody.isKinematic);
 		Assert.Equal(SceneKit.Named("SpawnPoint_0").transform.position, SceneKit.Named("BouncingBall").transform.position);
+		Assert.True(SceneKit.Named("Coin_0").collider.enabled);
+		Assert.Equal(2, Pref(IngameInterface.mk_TotalCoins));
+
+		Run("tap Ingame_PauseButton", "tap Pause_ReplayButton", "tap Pause_ReplayButton");
+		Assert.Contains("Pause_ReplayButton is not on screen", m_oOut.ToString());
+		Assert.DoesNotContain("Error", m_oOut.ToString());
+	}
+
+	[Fact]
+	public void Level_TheBallWearsTheWornSuit_OnePickedInThePauseStoreAtOnce()
+	{
+		StartFirstLevel("SuitBuyed_1=1," + StoreManager.m_ksWornSuit + "=1");
+		Assert.Equal("Suit_BLACK_FACE", SceneKit.Named("BouncingBall").renderer.material.mainTexture.name);
+		Run("tap Ingame_PauseButton", "tap Pause_StoreButton", "tap Store_List_Next", "tap Store_SS_SelectButton", "wait 1");
+		Assert.Equal("Suit_CLASSIC", SceneKit.Named("BouncingBall").renderer.material.mainTexture.name);
+		Assert.False(GameControl.Instance.IsPaused || Shown("StoreGUI"));
 	}
 
 	[Fact]
@@ -150,9 +178,10 @@ public class JobTests : IDisposable
 	public void FinalScreen_GoldenKeyFinishesTheLevelKeepsStarsUnlocksAndAddsPoints()
 	{
 		StartFirstLevel("PowerUp_5=1");
-		Run("tap Ingame_GoldenKey", "wait 2");
+		Run("collide Coin_0", "tap Ingame_GoldenKey", "wait 2");
 		Assert.True(Shown("FinalScreenGUI"));
-		Assert.True(OptionController.GetLevelStars("Box_1_1") >= 1);
+		Assert.Equal(2, OptionController.GetLevelStars("Box_1_1"));		// one coin of two: not all coins
+		Assert.Contains("CoinsEarned=1", m_oOut.ToString());
 		Assert.Equal(2, OptionController.UnlockedLevels);
 		Assert.True(OptionController.TotalPoints > 0);
 		Assert.Equal("" + OptionController.TotalPoints, Text("FinalScreen_PointsLabel"));

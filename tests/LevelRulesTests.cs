@@ -1,4 +1,4 @@
-// Rules of the level and the small utilities: TextureAnimations' frames, SfxManager's pools (SfxPool),
+// Rules of the level and the small utilities: power-ups after a death, TextureAnimations' frames, SfxManager's pools (SfxPool),
 // Tutorial's floor messages, ByteReader, MathUtils, Utils2D.
 using System.Collections.Generic;
 using System.Linq;
@@ -115,6 +115,22 @@ public class LevelRulesTests
 		m.Play(SfxEnum.COINS, Vector3.zero);
 		Assert.True(Element(e).isPlaying);
 		Assert.Equal(0.8f, Element(e).volume);
+	}
+	#endregion
+
+	#region Lives
+	[Fact]
+	public void PowerUps_LaunchableAgainOnceTheBallRespawns_NotWhileTheSaveMeIsOut()
+	{
+		PlayerPrefs.SetInt(StoreManager.m_ksTotalLife, 1);
+		EngineLoop.SceneBuilder = Scenes.Build;
+		EngineLoop.LoadScene("Box_1_1");
+		EngineLoop.Step();
+		GameControl.Instance.PlayerLoseLive();		// lives left: the ball respawns at once
+		Assert.True(PowerUpManager.Instance.IsPowerUpLaunchable(PowerUpType.UNBEATABLE));
+		GameControl.Instance.PlayerLoseLive();
+		GameControl.Instance.PlayerLoseLive();		// the last: the save-me dialog is out
+		Assert.False(PowerUpManager.Instance.IsPowerUpLaunchable(PowerUpType.UNBEATABLE));
 	}
 	#endregion
 

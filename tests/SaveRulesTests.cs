@@ -182,6 +182,17 @@ public class SaveRulesTests
 	}
 
 	[Fact]
+	public void SuitButton_OnAnOwnedSuit_WearsIt_ForNoCoins()
+	{
+		RulesRig.Economy();
+		StoreManager.Instance.AddCoins(600);
+		StoreManager.Instance.SetSuitBuyed(1);
+		StoreManager.Instance.SuitButtonPressed(1);
+		Assert.Equal(1, PlayerPrefs.GetInt(StoreManager.m_ksWornSuit));
+		Assert.Equal(600, StoreManager.GetCoins());
+	}
+
+	[Fact]
 	public void CoinPurchase_AnsweredUnpaid_AddsNothing()
 	{
 		RulesRig.Economy();

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Holds the ball ("BouncingBall", a Rigidbody): its physics stays off until the game starts.
 /// Messages StartGame, Pause, Unpause come from GameControl, which freezes and restores the ball
-/// itself around a pause (StartCinematic / StopCinematic).
+/// itself around a pause (StartCinematic / StopCinematic). The ball wears the worn suit (WearSuit).
 /// </summary>
 public class BallControl : MonoBehaviour
 {
@@ -21,6 +21,13 @@ public class BallControl : MonoBehaviour
 	{
 		m_oBall = GameObject.Find("BouncingBall");
 		m_oBall.rigidbody.isKinematic = true;
+		WearSuit();
+	}
+
+	/// <summary>The ball shows the worn suit's texture (StoreManager.m_ksWornSuit).</summary>
+	public void WearSuit()
+	{
+		m_oBall.renderer.material.mainTexture = StoreManager.Instance.m_aoSuits[PlayerPrefs.GetInt(StoreManager.m_ksWornSuit, (int)SuitId.CLASSIC)].m_oSuiteTexture;
 	}
 
 	void StartGame()

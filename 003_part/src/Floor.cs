@@ -11,8 +11,6 @@ public class Floor : MonoBehaviour
 	[SerializeField] GameObject[] m_aoElements;
 	/// <summary>Where the ball appears when it respawns on this floor.</summary>
 	[SerializeField] SpawnPoint m_oSpawnPoint;
-	/// <summary>Coins to collect on this floor.</summary>
-	[SerializeField] int m_iCollectables;
 	#endregion
 
 	public SpawnPoint SpawnPoint
@@ -20,9 +18,16 @@ public class Floor : MonoBehaviour
 		get { return m_oSpawnPoint; }
 	}
 
+	/// <summary>Coins to collect on this floor: its Coin elements.</summary>
 	public int Collectables
 	{
-		get { return m_iCollectables; }
+		get
+		{
+			int iCoins = 0;
+			foreach(GameObject oElement in m_aoElements)
+				if(oElement.GetComponent<Coin>() != null) iCoins++;
+			return iCoins;
+		}
 	}
 
 	/// <summary>The ball is on this floor now: a first attempt begins.</summary>

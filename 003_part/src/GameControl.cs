@@ -703,6 +703,7 @@ public void MatchStarted(){
 	
 	public void Respawned() {
 		m_bRespawnRequested = false;
+		m_bLifeLost = false;
 	}
 	
 	public void StopTimer() {
@@ -904,7 +905,7 @@ public void MatchStarted(){
 	}
 	
 	/// <summary>
-	/// True from a death until the save-me or purchase decision is handled.
+	/// True from a death until the ball respawns or the save-me or purchase decision is handled.
 	/// </summary>
 	public bool IsLifeLost {
 		get {

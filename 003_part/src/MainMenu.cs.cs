@@ -127,6 +127,12 @@ public class MainMenu : MonoBehaviour
 		{
 			AnimateCredits();
 		}
+		
+		// The device's back key on the main screen asks whether to quit.
+		if (Input.GetKeyDown(KeyCode.Escape) && m_eMenuStatus == MenuStatus.MainScreen)
+		{
+			Advice.Instance.ShowAdvice(Advice.AdviceType.QUESTION, LocalizedText.eLocalizedText.LT_ADVICE_QUIT, AdviceQuit);
+		}
 	}
 	
 	void	AnimateCredits()

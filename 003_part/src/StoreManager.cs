@@ -13,6 +13,8 @@ public class StoreManager : MonoBehaviour
 	#region constants
 	public const string m_ksTotalLife		= "TotalLife";
 	public const string m_ksPowerUpSave	= "PowerUp_";
+	/// <summary>The suit the sheep wears (a SuitId); the classic suit while none is saved.</summary>
+	public const string m_ksWornSuit		= "WornSuit";
 
 	const string mk_sSuitBuyed			= "SuitBuyed_";
 	const string mk_sDoubleCoins		= "DoubleCoins";
@@ -367,8 +369,8 @@ public class StoreManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A suit not owned is bought and offered for sharing; picking an owned one from the pause
-	/// menu's store goes on with the game.
+	/// A suit not owned is bought and offered for sharing; an owned one becomes the worn suit, and
+	/// picked from the pause menu's store it goes on the sheep at once and the game goes on.
 	/// </summary>
 	public void SuitButtonPressed( int iSuit )
 	{
@@ -380,8 +382,11 @@ public class StoreManager : MonoBehaviour
 			Advice.Instance.ShowSharePurchaseAdvice( LocalizedText.eLocalizedText.LT_ADVICE_SHARE_SUIT, GetSuitIcon( iSuit ), null );
 			return;
 		}
+		PlayerPrefs.SetInt( m_ksWornSuit, iSuit );
+		PlayerPrefs.Save();
 		if( GameControl.Instance != null && GameControl.Instance.IsPaused )
 		{
+			GameObject.Find( "Pfb_BallControl" ).GetComponent<BallControl>().WearSuit();
 			GameControl.Instance.SuitSelected_BackToGame();
 		}
 	}

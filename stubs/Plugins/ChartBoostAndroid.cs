@@ -1,10 +1,14 @@
 // Stand-in for the Chartboost Android ad plug-in: only the members the game calls. No ad network
-// is reached, so nothing is ever cached or shown; each request is logged. The plug-in's events
-// (ChartBoostManager's) are never raised from here.
+// is reached and nothing is drawn: it holds at most one blank ad, cached on request and used up
+// when shown; each request is logged. The plug-in's events (ChartBoostManager's) are never raised
+// from here.
 using UnityEngine;
 
 public static class ChartBoostAndroid
 {
+	/// <summary>Whether the one blank ad is held.</summary>
+	static bool ms_bCached;
+
 	public static void init(string sAppId, string sAppSignature)
 	{
 		Debug.Log("ChartBoost: init app id " + sAppId + ", signature " + sAppSignature);
@@ -17,19 +21,20 @@ public static class ChartBoostAndroid
 
 	public static void cacheInterstitial(string sLocation)
 	{
-		Debug.Log("ChartBoost: cacheInterstitial location " + (sLocation ?? "(default)") + " (no ad network: nothing cached)");
+		ms_bCached = true;
+		Debug.Log("ChartBoost: cacheInterstitial location " + (sLocation ?? "(default)") + " (a blank ad is held)");
 	}
 
-	/// <summary>False: with no ad network no interstitial is ever cached.</summary>
 	public static bool hasCachedInterstitial(string sLocation)
 	{
-		Debug.Log("ChartBoost: hasCachedInterstitial location " + (sLocation ?? "(default)") + " -> false");
-		return false;
+		Debug.Log("ChartBoost: hasCachedInterstitial location " + (sLocation ?? "(default)") + " -> " + ms_bCached);
+		return ms_bCached;
 	}
 
 	public static void showInterstitial(string sLocation)
 	{
-		Debug.Log("ChartBoost: showInterstitial location " + (sLocation ?? "(default)") + " (nothing cached: nothing shown)");
+		Debug.Log("ChartBoost: showInterstitial location " + (sLocation ?? "(default)") + (ms_bCached ? ": the blank ad is shown" : ": nothing cached, nothing shown"));
+		ms_bCached = false;
 	}
 
 	public static void onBackPressed()

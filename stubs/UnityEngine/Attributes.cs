@@ -11,5 +11,6 @@ namespace UnityEngine
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
 	public enum EventType { MouseDown, MouseUp, MouseMove, MouseDrag, KeyDown, KeyUp, ScrollWheel, Repaint, Layout }
+	public enum KeyCode { Escape }
 	public enum SystemLanguage { English, Italian, French, German, Spanish, Korean, Japanese, Unknown }
 }

@@ -37,8 +37,7 @@ namespace UnityEngine
 			Time.deltaTime = DeltaTime;
 			Time.time += DeltaTime;
 			Time.realtimeSinceStartup += DeltaTime;
-			List<MonoBehaviour> l = GameObject.ms_lAll.Where(g => g.activeInHierarchy).SelectMany(g => g.m_lComps).OfType<MonoBehaviour>().ToList();
-			foreach (MonoBehaviour b in l) if (Live(b) && !b.m_bStarted) { b.m_bStarted = true; Call(b, "Start"); }
+			List<MonoBehaviour> l = StartPending();
 			foreach (MonoBehaviour b in l) if (Live(b) && b.m_bStarted) Call(b, "Update");
 			foreach (Coroutine co in ms_lCoroutines.ToList())
 			{
@@ -54,6 +53,15 @@ namespace UnityEngine
 				LoadScene(s);
 				if (op != null) op.isDone = true;
 			}
+		}
+
+		/// <summary>Runs the Start of the live scripts not started yet, as the engine does before a frame's
+		/// input events and Updates; returns the scripts of the active objects.</summary>
+		public static List<MonoBehaviour> StartPending()
+		{
+			List<MonoBehaviour> l = GameObject.ms_lAll.Where(g => g.activeInHierarchy).SelectMany(g => g.m_lComps).OfType<MonoBehaviour>().ToList();
+			foreach (MonoBehaviour b in l) if (Live(b) && !b.m_bStarted) { b.m_bStarted = true; Call(b, "Start"); }
+			return l;
 		}
 
 		/// <summary>Runs frames for the given seconds of game time.</summary>
@@ -231,6 +239,8 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; internal set; }
 		public static Vector3 acceleration { get; internal set; }
 		public static bool GetKeyDown(string name) => ms_hsDown.Contains(name);
+		/// <summary>A key by code, under the name the engine gives it ("escape").</summary>
+		public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString().ToLowerInvariant());
 		public static bool GetKeyUp(string name) => ms_hsUp.Contains(name);
 	}
 }

@@ -30,6 +30,8 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
+		/// <summary>A disabled renderer is not drawn.</summary>
+		public bool enabled { get; set; } = true;
 		/// <summary>One material slot, unless the scene sets more; material and sharedMaterial are the first.</summary>
 		public Material[] materials { get; set; } = { new Material() };
 		public Material material { get => materials[0]; set => materials[0] = value; }
