@@ -10,6 +10,7 @@ public static class Host
 {
 	/// <summary>Frames a drag takes.</summary>
 	const int mc_iDragFrames = 5;
+	const string mc_sCommands = "commands: tap <object>, touch, drag <object> <dy>, key <name>, collide <object>, send <object> <method> [arg], wait <seconds>, show <object>, prefs";
 
 	static void Main()
 	{
@@ -19,7 +20,9 @@ public static class Host
 		{
 			if (sLine.Trim().Length == 0 || sLine.TrimStart().StartsWith("#")) continue;
 			Console.WriteLine("> " + sLine);
-			Execute(sLine);
+			// A missing argument, or a word for a number, is answered like an unknown command.
+			try { Execute(sLine); }
+			catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) { Console.WriteLine(mc_sCommands); }
 		}
 	}
 
@@ -95,7 +98,7 @@ public static class Host
 					Console.WriteLine("  " + Uri.UnescapeDataString(s.Split('\t')[1]) + " = " + Uri.UnescapeDataString(s.Split('\t')[2]));
 			break;
 		default:
-			Console.WriteLine("commands: tap <object>, touch, drag <object> <dy>, key <name>, collide <object>, send <object> <method> [arg], wait <seconds>, show <object>, prefs");
+			Console.WriteLine(mc_sCommands);
 			break;
 		}
 	}
