@@ -1,7 +1,8 @@
 // Rules of the texts and the GUI layer: Localizer and sGUILabel, Objectives' success and texts,
-// Swipe, sBaseComponents' triangles and proportions, TimerUtils.
+// Swipe, sBaseComponents' triangles, proportions and percent scaling, TimerUtils.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -48,6 +49,24 @@ public class GuiRulesTests
 		Assert.Equal("Italian", PlayerPrefs.GetString("CurrentLanguage"));
 		l.GoToNextLanguage();
 		Assert.Equal("You got 50 coins!", oCoins.text);
+	}
+
+	[Fact]
+	public void FontSize_IsReadWithADot_WhateverTheDevicesDecimalSeparator()
+	{
+		Localizer l = RulesRig.Loc();
+		CultureInfo oDevice = CultureInfo.CurrentCulture;
+		CultureInfo oComma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		oComma.NumberFormat.NumberDecimalSeparator = ",";
+		oComma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = oComma;
+		try
+		{
+			RulesRig.Call(l, "ReadTextFromXML", "<l><language name=\"English\">E</language>"
+				+ "<text name=\"A\"><lang name=\"English\" fontSize=\"20.5\" lineSpacing=\"2\">Half</lang></text></l>");
+		}
+		finally { CultureInfo.CurrentCulture = oDevice; }
+		Assert.Equal(20.5f, l.GetFontSizeForText("A"));
 	}
 
 	[Fact]
@@ -203,6 +222,32 @@ public class GuiRulesTests
 		Assert.Equal(4.2f, o.transform.position.y, 3);
 		Assert.Equal(84f, oBox.size.x, 3);
 		Assert.Equal(42f, oBox.size.y, 3);
+
+		sGUIImage oNoBox = RulesRig.Add<sGUIImage>("NoCollider");		// the collider is optional
+		MeshFilter oMesh = oNoBox.gameObject.AddComponent<MeshFilter>();
+		oNoBox.m_eResizeIfNewRatioIs = sBaseComponents.eResizeIfRatio.ALWAYS;
+		oNoBox.m_bKeepProportions = true;
+		oNoBox.m_aVertices = new[] { new Vector3(-50, 25, 0), new Vector3(50, 25, 0), new Vector3(-50, -25, 0), new Vector3(50, -25, 0) };
+		oNoBox.m_aUvs = new Vector2[4];
+		oNoBox.cachedAspectRatio = oCam.aspect / 0.84f;
+		EngineLoop.Step();
+		Assert.Equal(42f, oMesh.mesh.vertices[1].x, 3);
+	}
+
+	[Fact]
+	public void ScaleByPercent_SizesTheQuadFromTheScreen_TopVerticesAbove()
+	{
+		RulesRig.MainCamera().gameObject.tag = sBaseComponents.m_ksGUICameraTag;		// 640 x 960: 1.333 x 2 units
+		sGUIImage o = RulesRig.Add<sGUIImage>("HalfScreen");
+		o.m_aVertices = new Vector3[4];
+		o.m_fScalePercentX = 0.5f;
+		o.m_fScalePercentY = 0.25f;
+		o.m_bScaleByPercent = true;
+		RulesRig.Call(o, "ScaleByPercent");
+		Assert.Equal(-1f / 3f, o.m_aVertices[0].x, 4);
+		Assert.Equal(0.25f, o.m_aVertices[0].y, 4);
+		Assert.Equal(-0.25f, o.m_aVertices[3].y, 4);
+		Assert.False(o.m_bScaleByPercent);
 	}
 	#endregion
 
@@ -234,6 +279,19 @@ public class GuiRulesTests
 		t.Start(0.5f, () => l.Add("C"));
 		EngineLoop.Run(0.7f);
 		Assert.Equal(new[] { "A", "B" }, l);
+	}
+
+	[Fact]
+	public void Timer_ACallbackThatStartsItAgain_RunsTheNewCallbackOnce()
+	{
+		TimerUtils t = RulesRig.Add<TimerUtils>("Clock");
+		var l = new List<string>();
+		t.Start(0.5f, () => { l.Add("A"); t.Start(0.5f, () => l.Add("B")); });
+		EngineLoop.Run(1.5f);
+		Assert.Equal(new[] { "A", "B" }, l);
+		t.Start(0.5f, () => l.Add("C"));
+		EngineLoop.Run(1f);
+		Assert.Equal(new[] { "A", "B", "C" }, l);
 	}
 	#endregion
 }

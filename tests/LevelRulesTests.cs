@@ -1,4 +1,4 @@
-// Rules of the level and the small utilities: power-ups after a death, TextureAnimations' frames, SfxManager's pools (SfxPool),
+// Rules of the level and the small utilities: power-ups after a death, TextureAnimations' frames and pan, SfxManager's pools (SfxPool),
 // Tutorial's floor messages, ByteReader, MathUtils, Utils2D.
 using System.Collections.Generic;
 using System.Linq;
@@ -60,6 +60,26 @@ public class LevelRulesTests
 		}
 		Assert.Equal(new[] { 0, 5, 6, 5, 6, 5, 6 }, lHold.Take(7));
 		Assert.Equal(new[] { 0, 5, 6, 0, 5, 6, 0 }, lBack.Take(7));
+	}
+
+	[Fact]
+	public void Pan_ToTheLeft_DriftsForAWholeLoopBeforeItRestarts()
+	{
+		GameObject go = new GameObject("Water");
+		go.AddComponent<Renderer>();
+		TextureAnimations a = go.AddComponent<TextureAnimations>();
+		RulesRig.Set(a, "me_AnimType", TextureAnimations.TextureAnimType.Pan);
+		RulesRig.Set(a, "m_iNumOfMaterialToAnim", 1);
+		RulesRig.Set(a, "m_avTranslationSpeed", new[] { new Vector2(-0.5f, 0f) });
+		RulesRig.Set(a, "m_afTranslationTimeBetweenLoop", new float[0]);
+		float fElapsed = 0f;
+		for (int i = 0; i < 30; i++)
+		{
+			EngineLoop.Step();
+			fElapsed += Time.deltaTime;
+		}
+		Vector2 v = fElapsed * new Vector2(-0.5f, 0f);
+		Assert.Equal(Matrix4x4.TRS(v, Quaternion.Euler(0, 0, 0), Vector3.one), a.renderer.materials[0].GetMatrix("_Rotation"));
 	}
 	#endregion
 
@@ -181,6 +201,24 @@ public class LevelRulesTests
 		oFloor.Activate();
 		Assert.False(oAdvice.gameObject.activeSelf);
 		Assert.Contains("Hide", oAdvice.m_lMessages);
+		Assert.False(PlayerPrefs.HasKey("UsedTutorial_Floor_1Tuto_Jump"));
+	}
+
+	[Fact]
+	public void DisabledButtonTutorial_StaysHidden_WhenItsButtonIsPressed()
+	{
+		var (oFloor, oAdvice) = FloorWithTutorial(true);
+		Tutorial t = GameObject.Find("Tuto_Jump").GetComponent<Tutorial>();
+		BaseButton oButton = RulesRig.Add<BaseButton>("Button");
+		RulesRig.Set(oButton, "m_bActive", false);		// pressed
+		GameObject oDoor = new GameObject("Door");
+		oDoor.SetActive(false);
+		RulesRig.Set(t, "me_TutorialType", Tutorial.eTutorialTypes.Button);
+		RulesRig.Set(t, "mo_ActivationWithButton", oButton);
+		RulesRig.Set(t, "mao_ObjectsToActivateWithButton", new[] { oDoor });
+		EngineLoop.Step();
+		Assert.False(oAdvice.gameObject.activeSelf);
+		Assert.False(oDoor.activeSelf);
 		Assert.False(PlayerPrefs.HasKey("UsedTutorial_Floor_1Tuto_Jump"));
 	}
 	#endregion

@@ -285,8 +285,8 @@ public class GameControl : MonoBehaviour {
 					OptionController.GoToNextLevel();
 				}
 				SoundManager.Instance.StopFinalSounds();
-				Flurry.Instance.LogEvent("Show wheel world_" + OptionController.CurrentWorld + "_Level_" + OptionController.CurrentLevel);
 			} else {
+				Flurry.Instance.LogEvent("Show wheel world_" + OptionController.CurrentWorld + "_Level_" + OptionController.CurrentLevel);
 				m_eMenuStatus = MenuStatus.FortuneWheel;
 			}
 			m_bLoadingRequested = true;

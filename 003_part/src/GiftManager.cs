@@ -234,7 +234,7 @@ public class GiftManager : MonoBehaviour {
 
                     // Ratios are written as percentages in the XML; 25 becomes 0.25, the same
                     // scale as Random.value.
-                    m_oDayPossibleGift[i].m_fRatio = float.Parse(subNode.Attributes["ratio"].Value) / 100.0f;
+                    m_oDayPossibleGift[i].m_fRatio = float.Parse(subNode.Attributes["ratio"].Value, System.Globalization.CultureInfo.InvariantCulture) / 100.0f;
                     fRatio += m_oDayPossibleGift[i].m_fRatio;
                     i++;
                 }

@@ -295,8 +295,7 @@ public class IngameInterface : MonoBehaviour
 	
 	private void UpdatePowerUpInfo()
 	{
-		// Covers indexes 0 to 5 only. The index 6 label is set in Show and UsePowerUp.
-		for (int iIndex = 0 ; iIndex < 6 ; iIndex++)
+		for (int iIndex = 0 ; iIndex < (int)PowerUpType.COUNT ; iIndex++)
 		{
 			if (PowerUpManager.Instance.IsPowerUpAvailable((PowerUpType)iIndex)==false) continue;
 			

@@ -188,7 +188,7 @@ public class Localizer : MonoBehaviour
 			{
 				TextEntry oEntry = new TextEntry();
 				oEntry.m_sText = oXmlLangNode.InnerText;
-				oEntry.m_fFontSize = float.Parse( oXmlLangNode.Attributes["fontSize"].Value );
+				oEntry.m_fFontSize = float.Parse( oXmlLangNode.Attributes["fontSize"].Value, System.Globalization.CultureInfo.InvariantCulture );
 				oEntry.m_iLineSpacing = int.Parse( oXmlLangNode.Attributes["lineSpacing"].Value );
 				m_dicEntry[sEntry].Add( oXmlLangNode.Attributes["name"].Value, oEntry);
 			}

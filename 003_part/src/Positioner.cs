@@ -12,9 +12,9 @@ public class Positioner : MonoBehaviour
 	
 	void Start ()
 	{
-		// Both branches add the same world-space offset once.
+		// The local offset is in the parent's space, the other in world space; each is added once.
 		if(m_bLocal && transform.parent != null)
-			transform.position = transform.position + m_vPosition;
+			transform.localPosition = transform.localPosition + m_vPosition;
 		else
 			transform.position += m_vPosition;
 	}

@@ -151,7 +151,7 @@ public class Statistics : MonoBehaviour
 	
 
 	/// <summary>
-	/// Adds the level's losses to the lifetime total and bumps one floor slot. iFloor must be 0–4
+	/// Adds the level's losses to the lifetime total and to one floor slot. iFloor must be 0–4
 	/// and the slots must exist.
 	/// </summary>
 	private static void AddLifesLost(int iFloor)
@@ -162,7 +162,7 @@ public class Statistics : MonoBehaviour
 		}
 		
 		ms_iLifesLost += ms_iLifeLostInLevel;
-		mas_iLifeLostInFloors[iFloor]++;
+		mas_iLifeLostInFloors[iFloor] += ms_iLifeLostInLevel;
 		
 		StoreCurrentValues(ms_iLifesLost, mc_sLifesLost);
 	}

@@ -207,9 +207,9 @@ public class TextureAnimations : BaseFloorElement
 						Matrix4x4 affine = Matrix4x4.TRS(m_afPanElapsedTime[i] * m_avTranslationSpeed[i],rot, Vector3.one);
 						renderer.materials[i].SetMatrix("_Rotation", affine);
 						
-						// The loop length comes from the x speed only. A speed of (0.5, 0)
-						// restarts after 2 seconds.
-						if(m_afPanElapsedTime[i] >= 1.0f / m_avTranslationSpeed[i].x)
+						// The loop length comes from the x speed only, in either direction. A
+						// speed of (0.5, 0) or (-0.5, 0) restarts after 2 seconds.
+						if(m_afPanElapsedTime[i] >= 1.0f / Mathf.Abs(m_avTranslationSpeed[i].x))
 						{
 							m_afTimeElapsedBetweenLoops[i] = 0.0f;
 							m_afPanElapsedTime[i] = 0.0f;

@@ -37,9 +37,10 @@ public class TimerUtils : MonoBehaviour {
 			if( m_actTimeElapsed != null)
 			{
 				m_actTimeElapsed();
-				// The queued callback becomes current, but nothing runs until Start is called
-				// again.
+				// The queued callback becomes current and leaves the queue, but nothing runs
+				// until Start is called again.
 				m_actTimeElapsed = m_actTimeElapsedNext;
+				m_actTimeElapsedNext = null;
 			}
 			
 		}

@@ -84,8 +84,9 @@ public class Tutorial : MonoBehaviour
 		
 		if(!mb_IsTutorialActive)
 		{
-			// An inactive Button tutorial keeps polling its button until the tutorial activates.
-			if(me_TutorialType == eTutorialTypes.Button)
+			// An inactive Button tutorial that is not disabled keeps polling its button until the
+			// tutorial activates.
+			if(me_TutorialType == eTutorialTypes.Button && !mb_TutorialDisabled)
 			{
 				Tutorial_CheckButtonActivation();	
 			}

@@ -840,13 +840,12 @@ public class sBaseComponents : MonoBehaviour
 		
 		//Update the size of the box collider.
     	BoxCollider oBoxC = (BoxCollider) GetComponent("BoxCollider");
-		if (m_bAdaptBoxCollider==true)
+		// An object without a BoxCollider has no collider size to adapt or record.
+		if (oBoxC != null && m_bAdaptBoxCollider==true)
         {
-      		// Needs a BoxCollider when m_bAdaptBoxCollider is true, since the cast result is used
-      		// without a check.
       		oBoxC.size = GetBoundSizeFromVertices(m_aVertices);
         }
-        else
+        else if (oBoxC != null)
         {
             if (m_bDiffInitialized == false)
             {
@@ -889,9 +888,9 @@ public class sBaseComponents : MonoBehaviour
 		transform.position += v3LastV3;
 		
 		//Update the size of the box collider.
-      if (m_bAdaptBoxCollider == true)
+      BoxCollider oBoxC = (BoxCollider)GetComponent("BoxCollider");
+      if (m_bAdaptBoxCollider == true && oBoxC != null)
       {
-          BoxCollider oBoxC = (BoxCollider)GetComponent("BoxCollider");
           oBoxC.size = GetBoundSizeFromVertices(vVertices);
       }
 	}
@@ -914,9 +913,9 @@ public class sBaseComponents : MonoBehaviour
 		  Vector3 _finalPoint = transform.InverseTransformPoint(GUICamera.camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, GUICamera.camera.WorldToScreenPoint(transform.position).z)));
 
 		  float _width =  _finalPoint.x - _initialPoint.x;
-		  // Height is start minus end, so the sign follows the local y axis direction against
-		  // screen y.
-		  float _height = _initialPoint.y - _finalPoint.y;
+		  // Height is end minus start, like the width, so it is positive when the local y axis
+		  // points up on screen.
+		  float _height = _finalPoint.y - _initialPoint.y;
 
 		  // A percent of 0.5 on a 10 unit wide screen gives a 5 unit quad, with vertices at plus
 		  // and minus 2.5.
